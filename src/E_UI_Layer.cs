@@ -1,0 +1,7 @@
+public enum E_UI_Layer
+{
+    Bot,
+    Mid,
+    Top,
+    System
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IReusable 
+{
+    void OnSpawn();
+
+    void OnUnSpawn();
+}
