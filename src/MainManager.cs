@@ -15,6 +15,7 @@ public class MainManager : MonoSingleton<MainManager>
 
     void Start()
     {
+        DontDestroyOnLoad(gameObject);
         SingletonBase<UIManager>.GetInstance().ShowPanel<MainPanel>("MainPanel", E_UI_Layer.Bot);
         SingletonBase<SaveManager>.GetInstance().InitDatas();
     }
