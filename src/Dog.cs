@@ -29,7 +29,7 @@ public class Dog : MonoBehaviour
         Vector3 dir = (transform.position - targetPos).normalized;
   
         // Negating dir gives the direction from the dog toward the target.
-        transform.Translate(-dir * moveSpeed * Time.deltaTime);
+        transform.Translate(-dir * Mathf.Min(moveSpeed * Time.deltaTime, Vector3.Distance(transform.position, targetPos)));
         if(Vector3.Distance(transform.position, targetPos) <= 0.1f)
         {
       
