@@ -57,9 +57,8 @@ public class Item : MonoBehaviour, IReusable
     #region 回收机制
     public void ReturnSelf()
     {
-        ObjectPool objectPool = MonoSingleton<ObjectPool>.GetInstance();
         // The key is the enum name, so the pool must use that same string for this object.
-        objectPool.ReturnObjectToPool(type.ToString(), gameObject);
+        MonoSingleton<ObjectPool>.GetInstance().ReturnObjectToPool(type.ToString(), gameObject);
 
         Debug.Log(type.ToString());
     }
