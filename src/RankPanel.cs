@@ -30,9 +30,9 @@ public class RankPanel : BasePanel
         for (int i = 0; i < SaveManager.GetInstance().Datas.Count; i++)
         {
              GameObject grid = GameObject.Instantiate<GameObject>(rankGrid, control_Rank);
-            (grid.transform.Find("Name")).GetComponent<Text>().text = SaveManager.GetInstance().Datas[i].name;
-             (grid.transform.Find("Score")).GetComponent<Text>().text = SaveManager.GetInstance().Datas[i].juiceNum.ToString();
-             (grid.transform.Find("Time")).GetComponent<Text>().text = SaveManager.GetInstance().Datas[i].gameTime.ToString();
+            grid.transform.Find("Name").GetComponent<Text>().text = SaveManager.GetInstance().Datas[i].name;
+             grid.transform.Find("Score").GetComponent<Text>().text = SaveManager.GetInstance().Datas[i].juiceNum.ToString();
+             grid.transform.Find("Time").GetComponent<Text>().text = SaveManager.GetInstance().Datas[i].gameTime.ToString();
         }
     }
     public override void ShowMe()
